@@ -34,8 +34,9 @@ internal class BepInExLoadContext : AssemblyLoadContext
 
     protected override nint LoadUnmanagedDll(string unmanagedDllName)
     {
-        // The requested name is appended unchanged.
-        return NativeLibrary.Load(Path.Combine("BepInEx", "core", unmanagedDllName));
+        // The requested name is appended unchanged; zero lets the runtime try its default search.
+        NativeLibrary.TryLoad(Path.Combine("BepInEx", "core", unmanagedDllName), out var handle);
+        return handle;
     }
 
     public delegate void Paths_SetExecutablePath(string executablePath, string? bepinRootPath = null, string? managedPath = null, bool gameDataRelativeToManaged = false, string[]? dllSearchPath = null);

@@ -23,6 +23,6 @@ public class Tests
         var load = typeof(BepInExLoadContext).GetMethod("LoadUnmanagedDll", BindingFlags.NonPublic | BindingFlags.Instance)!
             .CreateDelegate<Func<string, nint>>(new BepInExLoadContext());
         Assert.NotEqual(0, load("libSystem.Native.so"));
-        Assert.Throws<DllNotFoundException>(() => load("libMissing.so"));
+        Assert.Equal(0, load("libMissing.so"));
     }
 }
